@@ -40,6 +40,7 @@ public class BirdLogic : MonoBehaviour {
 
     public void Struck()
     {
+        struck = true;
         StartCoroutine("StartLightning");
     }
 

@@ -265,6 +265,7 @@ public class GM : MonoBehaviour {
 		scoreLauta = gameCanvas.transform.GetChild (4).GetComponent<Image>();
 		scoreLauta.gameObject.SetActive (false);
 		scoreText.text = "0";
+		sessionDiamonds = 0;
 		mask = gameCanvas.transform.GetChild (0).GetComponent<Image>();
 		pausebutton = gameCanvas.transform.GetChild (1).GetComponent<Button>();
 		pause.SetActive(false);
@@ -277,6 +278,7 @@ public class GM : MonoBehaviour {
 		mm.onClick.RemoveAllListeners ();
 		retry.onClick.RemoveAllListeners ();
 		mute.onClick.RemoveAllListeners ();
+		exit.onClick.RemoveAllListeners ();
 
 		mm.onClick.AddListener (delegate() {
 			GoHome();

@@ -31,6 +31,7 @@ public class GameManager : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        ended = false;//a new level starts with the game running
     }
 
     // Update is called once per frame

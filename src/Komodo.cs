@@ -30,13 +30,13 @@ public class Komodo : MonoBehaviour {
     {
         if(coll.gameObject.tag == "Player")
         {
-            // Touching either the player or the Aura sets UserInterface.ended.
-            UserInterface.ended = true;
+            // Touching either the player or the Aura sets GameManager.ended.
+            GameManager.ended = true;
             
         }
         if (coll.gameObject.tag == "Aura")
         {
-            UserInterface.ended = true;
+            GameManager.ended = true;
             
         }
     }

@@ -1,0 +1,4 @@
+//shared enumerations
+public class Enums {
+	public enum Sounds { LevelSelectSound }
+}
