@@ -190,7 +190,6 @@ namespace UnityEngine
 			g.transform.parent = parent;
 			g.transform.localPosition = src.transform.localPosition;
 			g.transform.localScale = src.transform.localScale;
-			g.transform.rotation = src.transform.rotation;
 			map[src] = g;
 			map[src.transform] = g.transform;
 			foreach (Component c in src.components)
