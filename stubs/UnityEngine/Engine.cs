@@ -34,7 +34,6 @@ namespace UnityEngine
 			Quit = false;
 			Time.time = Time.deltaTime = 0;
 			Time.timeScale = 1;
-			Input.EndFrame();
 			Input.SetButton(false);
 			Input.EndFrame();
 			Random.rng = new System.Random(1);
@@ -145,7 +144,7 @@ namespace UnityEngine
 				Wake(g);
 		}
 
-		static void Wake(GameObject g)
+		internal static void Wake(GameObject g)
 		{
 			if (building || g.prefab || g.destroyed || !g.activeInHierarchy)
 				return;
@@ -270,9 +269,8 @@ namespace UnityEngine
 
 		internal static void Send(string message, params object[] args)
 		{
-			foreach (MonoBehaviour mb in Scripts())
-				if (!mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy)
-					Call(mb, message, args);
+			foreach (GameObject g in Objects.ToArray())
+				SendTo(g, message, args);
 		}
 
 		static void SendTo(GameObject go, string message, params object[] args)

@@ -63,7 +63,7 @@ namespace UnityEngine
 			T c = new T();
 			Attach(c);
 			if (c is MonoBehaviour)
-				Engine.AwakeAll(this);
+				Engine.Wake(this);
 			return c;
 		}
 		internal void Attach(Component c)
