@@ -146,8 +146,8 @@ public static class Scenes
 			float side = (w - 4) / 2;
 			Box(Obj("Ground", root, -2 - side / 2, 0, "Ground"), side, 1);
 			Box(Obj("Ground", root, 2 + side / 2, 0, "Ground"), side, 1);
-			// 6 below, from the gap on: a falling player keeps its forward speed
-			Box(Obj("Hole", root, w / 2 - 2, -6), w, 1, true).gameObject.AddComponent<DestroyPlayer>();
+			// 6 below, 2w from the gap on: a falling player keeps its forward speed, at the top (18) about 20 over the fall
+			Box(Obj("Hole", root, w - 2, -6), 2 * w, 1, true).gameObject.AddComponent<DestroyPlayer>();
 		}
 		else
 			Box(root, w, 1);
@@ -207,6 +207,7 @@ public static class Scenes
 		gc.player = player.transform;
 		gc.offSet = 0.6f;
 		Box(checker, 0.8f, 0.3f, true);
+		checker.AddComponent<Rigidbody2D>().isKinematic = true;	// its trigger hears the ground
 
 		GameObject dust = Obj("Dust");
 		dust.AddComponent<GroundLandingEffect>().particleSystem = dust.AddComponent<ParticleSystem>();

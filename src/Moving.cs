@@ -27,7 +27,7 @@ public class Moving : MonoBehaviour {
 		if (boosthelper) {//boost requested by the button or a chili
 			boosthelper = false;
 			boostiFx = true;
-			body.velocity = new Vector2 (body.velocity.x + boostSpeed, body.velocity.y);
+			body.velocity = new Vector2 (speed + boostSpeed, body.velocity.y);//a boost during a boost starts it again
 		}
 		else//a boost slows back down to running speed
 			body.velocity = new Vector2 (Mathf.Max (speed, body.velocity.x - slowDown * Time.deltaTime), body.velocity.y);

@@ -85,15 +85,13 @@ public class LevelTests
 		Run.Frames(2);
 	}
 
-	// Presses Fire1 at x, y and drags right by dx a frame for the points given, then releases;
-	// hold runs before each frame.
-	static void Stroke(float x, float y, int points, float dx = 0.5f, bool release = true, Action hold = null)
+	// Presses Fire1 at x, y and drags by dx, dy a frame for the points given, then releases.
+	static void Stroke(float x, float y, int points, float dx = 0.5f, float dy = 0, bool release = true)
 	{
 		Input.SetButton(true);
 		for (int i = 0; i < points; i++)
 		{
-			hold?.Invoke();
-			Run.Pointer(x + i * dx, y);
+			Run.Pointer(x + i * dx, y + i * dy);
 			Engine.Frame();
 		}
 		if (release)
@@ -101,6 +99,24 @@ public class LevelTests
 			Input.SetButton(false);
 			Engine.Frame();
 		}
+	}
+
+	// Holds the player at x on the ground while the camera comes up (50 frames), then lets it run.
+	static void Hold(float x)
+	{
+		for (int i = 0; i < 50; i++)
+		{
+			Put(x, 0);
+			Run.Frames(1);
+		}
+		Put(x, 0);
+	}
+
+	// Runs frames until done (at most n).
+	static void Until(Func<bool> done, int n = 1000)
+	{
+		for (int i = 0; i < n && !done(); i++)
+			Engine.Frame();
 	}
 
 	[Fact]
@@ -237,6 +253,10 @@ public class LevelTests
 		Run.Frames(1);
 		Assert.Equal(3, CameraPoints.playerDrawnObjects.Count);
 		Assert.True(shortOne == null);
+		// a stroke that turns back under itself keeps every point: only its thin outline is hit
+		Stroke(x + 6, 3, 6, 1, release: false);
+		Stroke(x + 11.5f, 2, 5, -1, release: false);
+		Assert.Equal(11, CameraPoints.collectedPoints.Count);
 	}
 
 	[Fact]
@@ -268,21 +288,29 @@ public class LevelTests
 		Engine.Click(GameObject.Find("BoostButton"));
 		Run.Frames(1);
 		Assert.True(Moving.boostiFx);
-		Assert.True(Body.velocity.x > moving.speed + 5);
+		Assert.Equal(moving.speed + moving.boostSpeed, Body.velocity.x, 0.01f);
 		Run.Frames(2);
 		Assert.True(fx.enableEmission);
-		Run.Frames(55);
+		// half a second on, a second boost starts it again: it does not stack
+		Run.Frames(23);
+		Assert.True(Body.velocity.x < moving.speed + moving.boostSpeed - 2);
+		Engine.Click(GameObject.Find("BoostButton"));
+		Run.Frames(1);
+		Assert.Equal(moving.speed + moving.boostSpeed, Body.velocity.x, 0.01f);
+		Run.Frames(30);
 		Assert.False(fx.enableEmission);
 		Assert.False(Moving.boostiFx);
-		// a chili met: one boost, and it is gone
+		// a chili: a stroke drawn across it does not take it; the player meeting it takes one boost, and it is gone
 		Walk(last => Shown("Chili") != null);
 		GameObject chili = Shown("Chili");
-		Put(chili.transform.position.x, chili.transform.position.y);
+		Vector3 c = chili.transform.position;
+		Hold(c.x - 4);
+		Stroke(c.x - 3, c.y + 0.45f, 7, 1);
+		Assert.False(chili == null);
+		Assert.Equal(moving.speed, Body.velocity.x, 0.01f);
+		Until(() => chili == null, 50);
 		Run.Frames(1);
-		float before = Body.velocity.x;
-		Run.Frames(1);
-		Assert.True(chili == null);
-		Assert.True(Body.velocity.x > before + 9);
+		Assert.Equal(moving.speed + moving.boostSpeed, Body.velocity.x, 0.01f);
 	}
 
 	[Fact]
@@ -310,15 +338,14 @@ public class LevelTests
 		Assert.Equal(p.x + 5, cam.transform.position.x, 0.01f);
 		Assert.Equal(p.y + 1, cam.transform.position.y, 0.01f);
 		Assert.Equal(8, cam.orthographicSize, 0.01f);
+		// a ramp drawn ahead carries the player up past 10: the camera stops at maxSky
+		Stroke(1.5f, -0.5f, 40, 0.3f, 0.3f);
+		Until(() => Player.transform.position.y > 10, 100);
+		Run.Frames(10);
+		Assert.Equal(10, cam.transform.position.y, 0.001f);
 		Body.velocity = new Vector2(30, 0);
 		Run.Frames(150);
 		Assert.InRange(cam.orthographicSize, 9.9f, 10);
-		for (int i = 0; i < 50; i++)
-		{
-			Put(Player.transform.position.x, 30);
-			Run.Frames(1);
-		}
-		Assert.Equal(10, cam.transform.position.y, 0.001f);
 		cam.transform.position = new Vector3(float.NaN, float.NaN, float.NaN);
 		Run.Frames(1);
 		Assert.Equal(Player.transform.position.x + 5, cam.transform.position.x, 0.5f);
@@ -352,29 +379,30 @@ public class LevelTests
 	[Fact]
 	public void Job15_A_komodo_spawns_walks_ends_the_game_and_dies_from_above()
 	{
+		// the seed spawns one at the first spawner (x 120) as the player runs near
 		Run.Level(1);
-		Run.Frames(1);
-		// past the three spawners (x 120, 260, 420): the seed spawns one
-		foreach (float x in new[] { 80f, 220f, 380f })
-		{
-			Put(x, 1);
-			Run.Frames(1);
-		}
+		Until(() => Clone("Komodo") != null);
 		GameObject komodo = Clone("Komodo");
 		float kx = komodo.transform.position.x;
-		Put(kx + 100, 1);	// out of its way
 		Run.Frames(10);
 		Assert.Equal(kx - 1, komodo.transform.position.x, 0.01f);
-		Assert.False(GameManager.ended);
-		// the Aura touches it: the game ends, the boost button hides
-		Put(komodo.transform.position.x, komodo.transform.position.y);
-		Run.Frames(1);
-		Assert.True(GameManager.ended);
-		Assert.False(GameObject.Find("BoostButton").GetComponent<GUITexture>().enabled);
-		// the player on its KomoDie part removes the whole komodo
-		Put(komodo.transform.position.x, komodo.transform.position.y + 1.2f);
-		Run.Frames(1);
+		// a ramp drawn ahead: the player rolls up it and comes down on the komodo, which goes whole
+		Until(() => komodo.transform.position.x - Player.transform.position.x < 27);
+		float x = Player.transform.position.x;
+		Stroke(x + 4, -0.5f, 9, 1, 3 / 8f);
+		Until(() => komodo == null, 200);
 		Assert.True(komodo == null);
+		Assert.Null(GameObject.Find("KomoDie"));
+		Run.Frames(1);
+		Assert.False(GameManager.ended);
+		Assert.True(GameObject.Find("BoostButton").GetComponent<GUITexture>().enabled);
+		Assert.Equal(8, Body.velocity.x, 0.01f);
+		// met on the ground it ends the game: the boost button hides
+		Run.Level(1);
+		Until(() => GameManager.ended, 2000);
+		Assert.True(GameManager.ended);
+		Run.Frames(1);
+		Assert.False(GameObject.Find("BoostButton").GetComponent<GUITexture>().enabled);
 		// retry starts the level running
 		Retry();
 		Assert.False(GameManager.ended);
@@ -459,33 +487,32 @@ public class LevelTests
 		Assert.Equal(0, Application.loadedLevel);
 	}
 
-	// A level walked up to its first gap piece (its gap of 4 at its centre), the player set down
-	// 3.5 before the gap's centre: no chili on the way.
+	// A level walked up to its first gap piece (its gap of 4 at its centre), the player held 3.5
+	// before the gap's centre: no chili on the way.
 	static float Gap()
 	{
 		Run.Level(1);
 		Walk(last => last.name.Contains("Gap"));
 		float x = Pieces().Find(p => p.name.Contains("Gap")).transform.position.x;
-		Put(x - 3.5f, 0);
+		Hold(x - 3.5f);
 		return x;
 	}
 
 	[Fact]
 	public void Job19_The_player_falls_into_a_gap_unless_a_stroke_bridges_it()
 	{
+		// boosted as it drops in, it falls at top speed and the pit still takes its Aura
 		Gap();
 		GameObject aura = GameObject.Find("Aura");
-		Run.Frames(150);
+		Until(() => Player.transform.position.y < -0.6f);
+		Engine.Click(GameObject.Find("BoostButton"));
+		Run.Frames(1);
+		Assert.Equal(18, Body.velocity.x, 0.01f);
+		Run.Frames(100);
 		Assert.True(aura == null);
-		// held there, a stroke drawn across the gap just under the ground's top carries the player
+		// a stroke drawn across the gap below the ground's top carries the player over
 		float gap = Gap();
-		Action hold = () => Put(gap - 3.5f, 0);
-		for (int i = 0; i < 50; i++)
-		{
-			hold();
-			Run.Frames(1);
-		}
-		Stroke(gap - 2.5f, -0.57f, 7, 1, hold: hold);
+		Stroke(gap - 2.5f, -0.8f, 7, 1);
 		Run.Frames(50);
 		Assert.True(Player.transform.position.x > gap + 3);
 		Assert.Equal(0, Player.transform.position.y, 0.01f);

@@ -74,6 +74,17 @@ namespace UnityEngine
 		public bool isTrigger;
 		internal virtual bool HasBox { get { return true; } }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+		// The top that a body with the given box meets: the top edge where the boxes overlap in x, else none.
+		internal virtual float TopAt(Bounds body)
+		{
+			Bounds b = bounds;
+			return body.min.x < b.max.x && b.min.x < body.max.x ? b.max.y : float.MinValue;
+		}
+		internal virtual bool Contains(Vector2 p)
+		{
+			Bounds b = bounds;
+			return p.x >= b.min.x && p.x <= b.max.x && p.y >= b.min.y && p.y <= b.max.y;
+		}
 		public Rigidbody2D attachedRigidbody
 		{
 			get
@@ -107,21 +118,51 @@ namespace UnityEngine
 		public Vector2[] points = new Vector2[0];
 		public void SetPath(int index, Vector2[] path) { points = path; }
 		internal override bool HasBox { get { return points.Length > 0; } }
+		Vector2[] World
+		{
+			get
+			{
+				Vector3 s = transform.lossyScale, p = transform.position;
+				return System.Array.ConvertAll(points, pt => new Vector2(p.x + pt.x * s.x, p.y + pt.y * s.y));
+			}
+		}
 		// The box of the points.
 		public override Bounds bounds
 		{
 			get
 			{
-				Vector3 s = transform.lossyScale, p = transform.position;
 				float x0 = float.MaxValue, y0 = float.MaxValue, x1 = float.MinValue, y1 = float.MinValue;
-				foreach (Vector2 pt in points)
+				foreach (Vector2 pt in World)
 				{
-					float x = p.x + pt.x * s.x, y = p.y + pt.y * s.y;
-					x0 = System.Math.Min(x0, x); x1 = System.Math.Max(x1, x);
-					y0 = System.Math.Min(y0, y); y1 = System.Math.Max(y1, y);
+					x0 = System.Math.Min(x0, pt.x); x1 = System.Math.Max(x1, pt.x);
+					y0 = System.Math.Min(y0, pt.y); y1 = System.Math.Max(y1, pt.y);
 				}
-				return new Bounds(new Vector3((x0 + x1) / 2, (y0 + y1) / 2, p.z), new Vector3(x1 - x0, y1 - y0, 0));
+				return new Bounds(new Vector3((x0 + x1) / 2, (y0 + y1) / 2, transform.position.z), new Vector3(x1 - x0, y1 - y0, 0));
 			}
+		}
+		// The highest point of the outline on the vertical line through the body's centre, else none.
+		internal override float TopAt(Bounds body)
+		{
+			Vector2[] w = World;
+			float x = body.center.x, top = float.MinValue;
+			for (int i = 0; i < w.Length; i++)
+			{
+				Vector2 a = w[i], b = w[(i + 1) % w.Length];
+				if (x < System.Math.Min(a.x, b.x) || x > System.Math.Max(a.x, b.x))
+					continue;
+				top = System.Math.Max(top, a.x == b.x ? System.Math.Max(a.y, b.y) : a.y + (x - a.x) * (b.y - a.y) / (b.x - a.x));
+			}
+			return top;
+		}
+		// Inside the outline (even-odd), not just its box.
+		internal override bool Contains(Vector2 p)
+		{
+			Vector2[] w = World;
+			bool inside = false;
+			for (int i = 0, j = w.Length - 1; i < w.Length; j = i++)
+				if ((w[i].y > p.y) != (w[j].y > p.y) && p.x < w[j].x + (p.y - w[j].y) * (w[i].x - w[j].x) / (w[i].y - w[j].y))
+					inside = !inside;
+			return inside;
 		}
 	}
 

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (not the engine itself): the frame loop, messages, coroutines, scene loads, the plain
-// trigger and landing rules, and the host's side (register and load scenes, step frames, click) for play/ and tests.
+// trigger and contact rules, and the host's side (register and load scenes, step frames, click) for play/ and tests.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -334,13 +334,14 @@ namespace UnityEngine
 				bool solid = !(own is null) && own.enabled && !own.isTrigger && own.HasBox;
 				float oldBottom = solid ? own.bounds.min.y : 0;
 				body.transform.position += (Vector3)(body.velocity * dt);
-				if (solid && body.velocity.y < 0)
+				if (solid)
 					Land(body, own.bounds, oldBottom, colliders);
 			}
 			Triggers(colliders);
 		}
 
-		// The one contact rule: a falling body stops on top of a solid collider that has no body.
+		// The one contact rule: a body is set on the top (at its x) of a solid collider that has no body when its new
+		// bottom is below that top and the top is no higher than its old bottom plus a step of half its height.
 		static void Land(Rigidbody2D body, Bounds box, float oldBottom, List<Collider2D> colliders)
 		{
 			float top = float.MinValue;
@@ -348,9 +349,9 @@ namespace UnityEngine
 			{
 				if (c.isTrigger || !(c.attachedRigidbody is null))
 					continue;
-				Bounds b = c.bounds;
-				if (box.min.x < b.max.x && b.min.x < box.max.x && oldBottom >= b.max.y - 0.01f && box.min.y < b.max.y)
-					top = Math.Max(top, b.max.y);
+				float t = c.TopAt(box);
+				if (box.min.y < t && t <= oldBottom + box.size.y / 2)
+					top = Math.Max(top, t);
 			}
 			if (top > float.MinValue)
 			{
@@ -364,12 +365,14 @@ namespace UnityEngine
 			return a.min.x < b.max.x && b.min.x < a.max.x && a.min.y < b.max.y && b.min.y < a.max.y;
 		}
 
+		// A pair hears of it when the boxes overlap, one is a trigger and one has a body (on its object or a parent).
 		static void Triggers(List<Collider2D> colliders)
 		{
 			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
-					if ((colliders[i].isTrigger || colliders[j].isTrigger) && Overlap(colliders[i].bounds, colliders[j].bounds))
+					if ((colliders[i].isTrigger || colliders[j].isTrigger) && Overlap(colliders[i].bounds, colliders[j].bounds)
+						&& !(colliders[i].attachedRigidbody is null && colliders[j].attachedRigidbody is null))
 						now.Add((colliders[i], colliders[j]));
 			foreach ((Collider2D a, Collider2D b) pair in now)
 				if (Live(pair.a) && Live(pair.b))
@@ -397,18 +400,14 @@ namespace UnityEngine
 			}
 		}
 
-		// The ray with no x/y direction picks the first collider under its origin.
+		// The ray with no x/y direction picks the first collider under its origin (a polygon only inside its outline).
 		internal static Collider2D Pick(Vector2 point)
 		{
 			foreach (GameObject g in Objects)
 				if (g.activeInHierarchy)
 					foreach (Component c in g.components)
-						if (c is Collider2D col && col.enabled && col.HasBox)
-						{
-							Bounds b = col.bounds;
-							if (point.x >= b.min.x && point.x <= b.max.x && point.y >= b.min.y && point.y <= b.max.y)
-								return col;
-						}
+						if (c is Collider2D col && col.enabled && col.HasBox && col.Contains(point))
+							return col;
 			return null;
 		}
 	}
