@@ -69,6 +69,7 @@ public static class Scenes
 		gm.open = open;
 		gm.closed = closed;
 		gm.delete = delete;
+		gm.openedLevels = 2;	// the starting progress that the first launch saves
 		gmo.AddComponent<Fading>().fadeOutTexture = Tex("fadeOut");
 		gm.menuCanvas = Obj("MenuCanvas", gmo).AddComponent<Canvas>();
 		GameObject game = Obj("GameCanvas", gmo);

@@ -37,6 +37,8 @@ public class BackgroundGeneration : MonoBehaviour {
 
     float playerLocationX;
     float mapEdge;
+    float mapEdgeTwo;
+    float mapEdgeThree;
 
     void Start()
 	{				
@@ -121,10 +123,10 @@ public class BackgroundGeneration : MonoBehaviour {
 
     private void deleteSecondLayerPiece()
     {
-        if (playerLocationX - mapEdge > 300)
+        if (playerLocationX - mapEdgeTwo > 300)
         {
             activeSecondParts -= 1;
-            mapEdge += distanceTwo;
+            mapEdgeTwo += distanceTwo;
             var oldClone = SecondModules[0];
             SecondModules.RemoveAt(0);
             Destroy(oldClone);
@@ -134,10 +136,10 @@ public class BackgroundGeneration : MonoBehaviour {
 
     private void deleteThirdLayerPiece()
     {
-        if (playerLocationX - mapEdge > 300)
+        if (playerLocationX - mapEdgeThree > 300)
         {
             activeThirdParts -= 1;
-            mapEdge += distanceThree;
+            mapEdgeThree += distanceThree;
             var oldClone = ThirdModules[0];
             ThirdModules.RemoveAt(0);
             Destroy(oldClone);

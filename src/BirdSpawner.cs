@@ -52,7 +52,7 @@ public class BirdSpawner : MonoBehaviour {
             // The first bird is not counted, so a count of 3 gives four birds in total.
             birdsToSpawn--;
 
-            if (birdsToSpawn == 0)
+            if (birdsToSpawn <= 0)
                 break;
         }
     }

@@ -146,10 +146,12 @@ public class CameraPoints : MonoBehaviour {
 			if (Input.GetButtonUp ("Fire1") && collectedPoints.Count > 3) {
 				// Only strokes with more than three points end with endDraw; shorter ones are just
 				// dropped.
+				readyForNext = true;
 				endDraw = true;
 				collectedPoints.Clear ();
 			} else if (Input.GetButtonUp ("Fire1")) {
 				//if only a point or a line
+				readyForNext = true;
 				collectedPoints.Clear ();
 			}
 		}

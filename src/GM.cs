@@ -42,10 +42,11 @@ public class GM : MonoBehaviour {
 		}
 
 		// When delete is ticked, every saved pref is wiped and the rest of Awake is skipped,
-		// including fetching the Fading component.
+		// all but fetching the Fading component.
 		if(delete ==true){//create empty prefs and enable with inspector
 			PlayerPrefs.DeleteAll();
 			delete = false;
+			fade = GetComponent<Fading>();
 			return;
 		}
 
@@ -116,7 +117,6 @@ public class GM : MonoBehaviour {
 	}
 
 	public void SavePrefs(){//method to save game progress
-		openedLevels = 2;//for tests
 		PlayerPrefs.SetInt ("openedLevels", openedLevels);
 		PlayerPrefs.SetInt ("mapParts", mapParts);
 		PlayerPrefs.SetInt ("lightnings", lightnings);

@@ -255,12 +255,12 @@ public class Generator : MonoBehaviour
             }
             
         }
+        }
         // The lists are reused fields and are emptied so the next piece starts clean.
         berryList.Clear();//these elements are used once and update every time before new use
         berriesToActivate.Clear();
         chiliList.Clear();
         chiliesToActivate.Clear();
-        }
 
         return result;
     }

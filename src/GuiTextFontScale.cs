@@ -8,9 +8,9 @@ public class GuiTextFontScale : MonoBehaviour {
 	private int refY = 480;//Y value from wich scaling is done
 
 	void Start () {//scales correct font size based on sceens height and width
-		// Scales with screen area against 853x480; for example, 1706x960 is four times the area,
-		// so FontSize 20 becomes 80.
-		refsize = (float)(Screen.width*Screen.height)/(float)(refX*refY)* FontSize;
+		// Scales with the square root of screen area against 853x480; for example, 1706x960 is
+		// four times the area, so FontSize 20 becomes 40.
+		refsize = Mathf.Sqrt((float)(Screen.width*Screen.height)/(float)(refX*refY))* FontSize;
 		Debug.Log(refsize);
 		GetComponent<GUIText>().fontSize = (int)refsize;
 		

@@ -12,6 +12,7 @@ public class MeshCreate : MonoBehaviour {
 	public float fatness = 0.07f;
 
 	public PolygonCollider2D collideri;
+	private Mesh mesh;
 	
 	public static List<Vector3> vertexPoints = new List<Vector3>();
 	public static List<Vector2> colliderPoints = new List<Vector2>();
@@ -148,7 +149,8 @@ public class MeshCreate : MonoBehaviour {
 			vertexPoints.Clear ();
 
 			//		Luodaan mesh
-			Mesh mesh = new Mesh();
+			if (mesh == null)
+				mesh = new Mesh();
 			GetComponent<MeshFilter> ().mesh = mesh;
 			mesh.Clear();
 			

@@ -191,6 +191,11 @@ public class LevelTests
 		Put(310, 1);
 		Run.Frames(1);
 		Assert.True(oldest == null);
+		// further on, each layer drops its own oldest pieces up to 300 behind the player
+		Put(590, 1);
+		Run.Frames(30);
+		foreach (int w in new[] { 30, 40, 50 })
+			Assert.True(Clone("Layer" + w).transform.position.x >= Player.transform.position.x - 300);
 	}
 
 	[Fact]
@@ -202,10 +207,12 @@ public class LevelTests
 		float x = Player.transform.position.x;
 		// across the sky, then down onto the ground
 		Stroke(x + 2, 4, 7, release: false);
+		Mesh mesh = drawing.GetComponent<MeshFilter>().mesh;
 		Run.Pointer(x + 6, -1);
 		Run.Frames(1);
 		Assert.Equal(8, CameraPoints.collectedPoints.Count);
-		Assert.Equal(12 * 7, drawing.GetComponent<MeshFilter>().mesh.vertices.Length);
+		Assert.Same(mesh, drawing.GetComponent<MeshFilter>().mesh);	// refilled, not a new one a frame
+		Assert.Equal(12 * 7, mesh.vertices.Length);
 		Assert.True(drawing.GetComponent<PolygonCollider2D>().enabled);
 		Assert.Equal("pDrawn", drawing.tag);
 		// the trailer is on the cursor

@@ -39,6 +39,8 @@ public class MenuTests
 		Run.Menu(keepPrefs: true);
 		Assert.Equal(3, GM.instance.openedLevels);
 		Assert.Equal(new[] { "open", "open", "open", "closed" }, Sprites());
+		GM.instance.SavePrefs();	// saves the progress as it is
+		Assert.Contains("openedLevels\t3", File.ReadAllText(Run.Prefs));
 	}
 
 	// Job 2: delete wipes the prefs and skips the rest of Awake (no first-launch save).
@@ -49,7 +51,7 @@ public class MenuTests
 		Run.Menu(delete: true, keepPrefs: true);
 		Assert.False(PlayerPrefs.HasKey("firstLaunch"));
 		Assert.False(PlayerPrefs.HasKey("openedLevels"));
-		Assert.Equal(0, GM.instance.openedLevels);
+		Assert.Equal(2, GM.instance.openedLevels);	// the inspector's, not loaded
 	}
 
 	// Job 3: the camera fits the map's width; drags scroll it, speed and height clamped.
@@ -137,7 +139,7 @@ public class MenuTests
 		Vector3 scale = GameObject.Find("GUIScale").transform.localScale;
 		Assert.Equal(0.1f, scale.x, 3);
 		Assert.Equal(1920f / 1080 * 0.1f, scale.y, 3);
-		Assert.Equal(101, Run.Get<GUIText>("Title").fontSize);	// 1920*1080 / (853*480) * 20
+		Assert.Equal(45, Run.Get<GUIText>("Title").fontSize);	// 20 * 1080 / 480
 
 		GameObject sheet = GameObject.Find("ScoreSheet");
 		foreach (bool shown in new[] { true, false })
