@@ -120,7 +120,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job7_Generator_places_ahead_removes_behind_and_raises_difficulty()
+	public void Generator_places_ahead_removes_behind_and_raises_difficulty()
 	{
 		Run.Level(1);
 		Run.Frames(1);
@@ -161,7 +161,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job7_Generator_in_tutorial_keeps_to_first_pieces()
+	public void Generator_in_tutorial_keeps_to_first_pieces()
 	{
 		Run.Level(1);
 		Run.Get<Generator>("Generator").OnlyFirstArray = true;
@@ -171,7 +171,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job8_Background_lays_layers_edge_to_edge_and_drops_the_oldest()
+	public void Background_lays_layers_edge_to_edge_and_drops_the_oldest()
 	{
 		Run.Level(1);
 		Run.Frames(2);
@@ -199,7 +199,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job9_Draw_builds_a_strip_hands_it_over_and_removes_it_after_3s()
+	public void Draw_builds_a_strip_hands_it_over_and_removes_it_after_3s()
 	{
 		Run.Level(1);
 		Run.Frames(10);
@@ -230,7 +230,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job9_Draw_skips_short_strokes_and_tagged_objects_and_keeps_three()
+	public void Draw_skips_short_strokes_and_tagged_objects_and_keeps_three()
 	{
 		Run.Level(1);
 		Run.Frames(10);
@@ -267,7 +267,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job10_Player_lands_grounded_with_dust_and_leaves_the_ground()
+	public void Player_lands_grounded_with_dust_and_leaves_the_ground()
 	{
 		Run.Level(1);
 		Run.Frames(1);
@@ -286,7 +286,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job11_Boost_from_the_button_and_from_a_chili()
+	public void Boost_from_the_button_and_from_a_chili()
 	{
 		Run.Level(1);
 		Run.Frames(30);
@@ -321,7 +321,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job12_A_berry_met_counts_once_on_the_score()
+	public void A_berry_met_counts_once_on_the_score()
 	{
 		Run.Level(1);
 		Run.Frames(1);
@@ -331,7 +331,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job13_Camera_follows_zooms_with_speed_stays_under_the_sky_and_recovers_from_NaN()
+	public void Camera_follows_zooms_with_speed_stays_under_the_sky_and_recovers_from_NaN()
 	{
 		Run.Level(1);
 		Camera cam = Camera.main;
@@ -359,7 +359,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job14_First_bird_after_5s_is_struck_by_the_player()
+	public void First_bird_after_5s_is_struck_by_the_player()
 	{
 		Run.Level(1);
 		Run.Frames(245);
@@ -384,7 +384,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job15_A_komodo_spawns_walks_ends_the_game_and_dies_from_above()
+	public void A_komodo_spawns_walks_ends_the_game_and_dies_from_above()
 	{
 		// the seed spawns one at the first spawner (x 120) as the player runs near
 		Run.Level(1);
@@ -416,7 +416,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job16_Level_end_shows_the_score_board_and_stops_time()
+	public void Level_end_shows_the_score_board_and_stops_time()
 	{
 		Run.Level(1);
 		Run.Frames(1);
@@ -438,7 +438,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job17_Pause_menu_pauses_retries_goes_home_and_exits()
+	public void Pause_menu_pauses_retries_goes_home_and_exits()
 	{
 		Run.Level(1);
 		Run.Frames(1);
@@ -471,7 +471,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job18_Older_level_buttons_pause_restart_and_go_home()
+	public void Older_level_buttons_pause_restart_and_go_home()
 	{
 		Run.Level(2);
 		Run.Frames(1);
@@ -506,7 +506,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void Job19_The_player_falls_into_a_gap_unless_a_stroke_bridges_it()
+	public void The_player_falls_into_a_gap_unless_a_stroke_bridges_it()
 	{
 		// boosted as it drops in, it falls at top speed and the pit still takes its Aura
 		Gap();

@@ -23,7 +23,7 @@ public class MenuTests
 		Input.SetButton(false);
 	}
 
-	// Jobs 1 and 20: first launch saves 2 open levels; a restart reads the saved count back.
+	// First launch saves 2 open levels; a restart reads the saved count back.
 	[Fact]
 	public void LaunchSavesAndRestartLoadsProgress()
 	{
@@ -43,7 +43,7 @@ public class MenuTests
 		Assert.Contains("openedLevels\t3", File.ReadAllText(Run.Prefs));
 	}
 
-	// Job 2: delete wipes the prefs and skips the rest of Awake (no first-launch save).
+	// Delete wipes the prefs and skips the rest of Awake (no first-launch save).
 	[Fact]
 	public void DeleteWipesPrefs()
 	{
@@ -54,7 +54,7 @@ public class MenuTests
 		Assert.Equal(2, GM.instance.openedLevels);	// the inspector's, not loaded
 	}
 
-	// Job 3: the camera fits the map's width; drags scroll it, speed and height clamped.
+	// The camera fits the map's width; drags scroll it, speed and height clamped.
 	[Fact]
 	public void CameraScrollsWithinLimits()
 	{
@@ -80,7 +80,7 @@ public class MenuTests
 		}
 	}
 
-	// Job 4: a tap on an open node clicks it, plays the sound and loads the level after the fade.
+	// A tap on an open node clicks it, plays the sound and loads the level after the fade.
 	[Fact]
 	public void TapOnLevelNodeLoadsIt()
 	{
@@ -96,7 +96,7 @@ public class MenuTests
 		Assert.NotNull(GameObject.Find("Player"));
 	}
 
-	// Fault: a node above openedLevels (2) only logs; nothing loads.
+	// A node above openedLevels (2) only logs; nothing loads.
 	[Fact]
 	public void LockedLevelLoadsNothing()
 	{
@@ -106,7 +106,7 @@ public class MenuTests
 		Assert.Equal(0, Application.loadedLevel);
 	}
 
-	// Job 5: the menu's music button and the pause menu's mute both toggle the music.
+	// The menu's music button and the pause menu's mute both toggle the music.
 	[Fact]
 	public void MusicButtonsToggleMusic()
 	{
@@ -123,7 +123,7 @@ public class MenuTests
 		Assert.True(music.mute);
 	}
 
-	// Job 6: the older GUI of the menu.
+	// The older GUI of the menu.
 	[Fact]
 	public void OldGuiButtons()
 	{
@@ -163,7 +163,7 @@ public class MenuTests
 		Assert.Equal(1, Application.loadedLevel);
 	}
 
-	// Job 20: HideLevels / ShowLevels switch the level sprites.
+	// HideLevels / ShowLevels switch the level sprites.
 	[Fact]
 	public void HideAndShowLevels()
 	{
@@ -176,7 +176,7 @@ public class MenuTests
 		}
 	}
 
-	// Job 20: Explode hides the box and pushes each child body away from the epicenter.
+	// Explode hides the box and pushes each child body away from the epicenter.
 	[Fact]
 	public void BoxExplosionPushesPiecesAway()
 	{
@@ -204,7 +204,7 @@ public class MenuTests
 		Assert.True(pieces[1].velocity.x > 0);
 	}
 
-	// Job 21: LambdaComparer sorts by the delegate; a new segment description has its defaults.
+	// LambdaComparer sorts by the delegate; a new segment description has its defaults.
 	[Fact]
 	public void FerrHelpers()
 	{
@@ -218,7 +218,7 @@ public class MenuTests
 		Assert.Equal(Ferr2DT_TerrainDirection.Top, d.applyTo);
 	}
 
-	// Fault: loading the menu again keeps the first GM; the second destroys itself.
+	// Loading the menu again keeps the first GM; the second destroys itself.
 	[Fact]
 	public void SecondGMDestroysItself()
 	{
