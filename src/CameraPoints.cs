@@ -12,7 +12,7 @@ public class CameraPoints : MonoBehaviour {
 	private Vector3 piste;
 	private Vector3 tempPiste;
 	public float distance;
-	private Vector3 test;
+	private Vector3 lastMousePosition;
 
 	private int x;
 	private int y;
@@ -109,7 +109,7 @@ public class CameraPoints : MonoBehaviour {
 			if (Input.GetButton ("Fire1")) {
 			
 				//If moved 'distance' amount since last point
-				if (Mathf.Abs (test.x - Input.mousePosition.x) + Mathf.Abs (test.y - Input.mousePosition.y) > distance && time + drawtime > Time.time) {
+				if (Mathf.Abs (lastMousePosition.x - Input.mousePosition.x) + Mathf.Abs (lastMousePosition.y - Input.mousePosition.y) > distance && time + drawtime > Time.time) {
 
 					//marking that drawing is running
 					readyForNext = false;
@@ -125,7 +125,7 @@ public class CameraPoints : MonoBehaviour {
 						piste = Camera.main.ScreenToWorldPoint (new Vector3 (Input.mousePosition.x, Input.mousePosition.y, Camera.main.nearClipPlane));
 						// Kept in screen space, because the spacing check compares it with
 						// Input.mousePosition.
-						test = Input.mousePosition;
+						lastMousePosition = Input.mousePosition;
 
 			
 						collectedPoints.Add (piste);

@@ -235,10 +235,10 @@ public class GM : MonoBehaviour {
 	/// order gives level order.
 	/// </summary>
 	private void FindSprites(){//locates game object "Napit" and finds all children component renderers from there
-		GameObject gent = GameObject.Find("Napit");
+		GameObject napit = GameObject.Find("Napit");
 		levelSprites = new SpriteRenderer[4];
 		for(int i = 0; i < levelSprites.Length; i++){			
-			levelSprites[i] = gent.transform.GetChild(i).GetComponent<SpriteRenderer>();	
+			levelSprites[i] = napit.transform.GetChild(i).GetComponent<SpriteRenderer>();	
 		}
 	}
 

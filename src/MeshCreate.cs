@@ -179,15 +179,15 @@ public class MeshCreate : MonoBehaviour {
 				Vector2[] uv = mesh.uv;
 				Vector3[] norm = mesh.normals;
 				
-				long triangleCountt = tris.Length;
-				long vertexCountt = vert.Length;
+				long triangleCount = tris.Length;
+				long vertexCount = vert.Length;
 				
-				Vector3[] tan1 = new Vector3[vertexCountt];
-				Vector3[] tan2 = new Vector3[vertexCountt];
+				Vector3[] tan1 = new Vector3[vertexCount];
+				Vector3[] tan2 = new Vector3[vertexCount];
 				
-				Vector4[] tangents = new Vector4[vertexCountt];
+				Vector4[] tangents = new Vector4[vertexCount];
 				
-				for (long a = 0; a < triangleCountt; a += 3) {
+				for (long a = 0; a < triangleCount; a += 3) {
 					long i1 = tris[a + 0];
 					long i2 = tris[a + 1];
 					long i3 = tris[a + 2];
@@ -226,7 +226,7 @@ public class MeshCreate : MonoBehaviour {
 					tan2[i3] += tdir;
 				}
 				
-				for (long a = 0; a < vertexCountt; ++a) {
+				for (long a = 0; a < vertexCount; ++a) {
 					Vector3 n = norm[a];
 					Vector3 t = tan1[a];
 					
