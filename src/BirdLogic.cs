@@ -51,8 +51,7 @@ public class BirdLogic : MonoBehaviour {
         // The lightning appears 1 unit ahead of the bird and YposOffset above it.
         Vector3 animationPos = new Vector3(transformOfObject.position.x + 1.0f, transformOfObject.position.y + YposOffset, 0);
 
-        GameObject tempLightning;
-        tempLightning = Instantiate(Lightning, animationPos, Quaternion.identity) as GameObject;
+        GameObject tempLightning = Instantiate(Lightning, animationPos, Quaternion.identity) as GameObject;
         tempLightning.GetComponent<Animator>().SetTrigger("struck");
 
         // The body has to be non-kinematic for the force and torque below to move it.

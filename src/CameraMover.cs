@@ -36,10 +36,7 @@ public class CameraMover : MonoBehaviour
 
             if (tc.phase == TouchPhase.Moved)
             {
-                float y = tc.deltaPosition.y;
-
-               
-                ydelta = y;
+                ydelta = tc.deltaPosition.y;
                 // Only drag movement adds speed, and speed is held within plus or minus 10.
                 velocity += new Vector2(0, ydelta * speed);
                 velocity = new Vector2(0, Mathf.Clamp(velocity.y, -10.0f, 10.0f));
@@ -82,7 +79,7 @@ public class CameraMover : MonoBehaviour
                 SoundManager.instance.PlaySound(Enums.Sounds.LevelSelectSound);
                 // Each tappable collider needs an Animator and a tag that parses as the level
                 // number.
-                StartCoroutine(GM.instance.GetComponent<GM>().StartLevel(((int.Parse(hit.collider.tag)))));
+                StartCoroutine(GM.instance.StartLevel(int.Parse(hit.collider.tag)));
             }
         }
     }

@@ -53,8 +53,7 @@ public class CameraSpeedToSize : MonoBehaviour {
 		//-----
 		//Prevents camera going outside of the sky
 		if (transform.position.y > maxSky) {
-						Vector3 poi = new Vector3 (transform.position.x, maxSky, -7);
-						transform.position = poi;
+						transform.position = new Vector3 (transform.position.x, maxSky, -7);
 				}
 	}
 }

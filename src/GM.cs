@@ -212,7 +212,7 @@ public class GM : MonoBehaviour {
 		if(Time.timeScale == 0f){
 			Time.timeScale = 1f;
 		}
-		StartCoroutine(instance.GetComponent<GM>().StartLevel(0));
+		StartCoroutine(instance.StartLevel(0));
 		
 	}
 	
@@ -312,7 +312,7 @@ public class GM : MonoBehaviour {
 	public void ShowScores()
 	{	//at end of level shows menu's scoe texts
 		scoreLauta.gameObject.SetActive (true);
-		scoreLauta.GetComponent<Image> ().enabled = true;
+		scoreLauta.enabled = true;
 		Text scorenum = scoreLauta.transform.GetChild (0).GetComponent<Text>();
 		scorenum.text = sessionDiamonds.ToString ();
 		EndGameMenu();

@@ -58,14 +58,14 @@ public class Generator : MonoBehaviour
     void Update()
     {	//updates level components, searches for level parts, controls difficulty
         if(gameready){
-        playerLocationX = Player.transform.position.x;
+        playerLocationX = Player.position.x;
         // At most one piece is added and one removed per frame. Abs means distance counts on
         // either side of the player.
-        if (Mathf.Abs(playerLocationX - levelModules[levelModules.Count - 1].transform.position.x) < DistanceToLast && generateReady == true){//generates non generated asap
+        if (Mathf.Abs(playerLocationX - levelModules[levelModules.Count - 1].position.x) < DistanceToLast && generateReady == true){//generates non generated asap
             generateReady = false;
             GenerateNewPiece();
         }
-        if (Mathf.Abs(playerLocationX - levelModules[0].transform.position.x)>DistanceToFirst && removeReady == true){//destroyes non in use asap
+        if (Mathf.Abs(playerLocationX - levelModules[0].position.x)>DistanceToFirst && removeReady == true){//destroyes non in use asap
             removeReady = false;
             RemoveFirstPiece();
         }
