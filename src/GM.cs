@@ -40,13 +40,12 @@ public class GM : MonoBehaviour {
 		else if(instance != this){
 			Destroy(gameObject);
 		}
+		fade = GetComponent<Fading>();
 
-		// When delete is ticked, every saved pref is wiped and the rest of Awake is skipped,
-		// all but fetching the Fading component.
+		// When delete is ticked, every saved pref is wiped and the rest of Awake is skipped.
 		if(delete ==true){//create empty prefs and enable with inspector
 			PlayerPrefs.DeleteAll();
 			delete = false;
-			fade = GetComponent<Fading>();
 			return;
 		}
 
@@ -62,7 +61,6 @@ public class GM : MonoBehaviour {
 			ActivateMenuCanvas();
 		}
 	}
-		fade = GetComponent<Fading>();
 	}
 
 	void Update () {
